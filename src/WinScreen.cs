@@ -1,0 +1,31 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public class WinScreen : MonoBehaviour
+{
+    public Text pointText;
+
+    public void setUp(int score)
+    {
+        gameObject.SetActive(true);
+        pointText.text = "Final Score: " + score.ToString() + " Points";
+        disableAllGameElements();
+    }
+    
+    public void levelButton()
+    {
+        SceneManager.LoadScene("levelSelect");
+        Time.timeScale = 1f;
+    }
+
+    public void mainMenuButton()
+    {
+        SceneManager.LoadScene("MainMenu");
+    }
+
+    public void disableAllGameElements()
+    {
+        Time.timeScale = 0f;
+    }
+}
