@@ -23,6 +23,7 @@ public class GameOver : MonoBehaviour
     public void mainMenuButton()
     {
         SceneManager.LoadScene("MainMenu");
+        Time.timeScale = 1f;
     }
 
     public void disableAllGameElements()

@@ -37,9 +37,7 @@ public static class GridManager
             float y = point.y;
             float z = point.z;
 
-            // x may reach gridSize.x cells while z stops at gridSize.y - 1; the two axes use
-            // different upper bounds.
-            x = Mathf.Clamp(x, origin.x, origin.x + (nodes.gridSize.x) * nodes.cellSize);
+            x = Mathf.Clamp(x, origin.x, origin.x + (nodes.gridSize.x - 1) * nodes.cellSize);
             z = Mathf.Clamp(z, origin.z, origin.z + (nodes.gridSize.y - 1) * nodes.cellSize);
 
             return PointToGrid(new Vector3(x, y, z), nodes.cellSize, origin);

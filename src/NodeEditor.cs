@@ -48,9 +48,7 @@ public class NodeEditor : MonoBehaviour
     }
 
     private void Start() {
-        // This allows exactly 1.0, which GridManager rejects, so a 1.0 cell size passes here and
-        // throws on the first grid call.
-        if (nodes.cellSize < 1.0f) {
+        if (nodes.cellSize <= 1.0f) {
             throw new ArgumentException("NodeManager: cellSize must be greater than 1.0");
         }
 
@@ -171,8 +169,6 @@ public class NodeEditor : MonoBehaviour
             }
 
             SimpleNode node = nodes.GetNode(index);
-            // Nodes on the far edge from PointToGridInBounds can index one past the array and
-            // throw here.
             nodeRenderers[index.x, index.y].material.color = CalculateColor(node);
         }
     }

@@ -16,6 +16,8 @@ public class SaveScore : MonoBehaviour
     public Text feedBack;
     public Text dataBaseText;
 
+    public string databaseUrl = "https://highscores-db.example/";
+
     private User user;
 
     public void setUp()
@@ -68,7 +70,7 @@ public class SaveScore : MonoBehaviour
 
     private string UserRecordUrl()
     {
-        return "https://highscores-db.example/" + System.Uri.EscapeDataString(user.userName) + ".json";
+        return databaseUrl + System.Uri.EscapeDataString(user.userName) + ".json";
     }
 
     private void UpdateScore()
@@ -95,6 +97,7 @@ public class SaveScore : MonoBehaviour
     {
         gameObject.SetActive(false);
         SceneManager.LoadScene("MainMenu");
+        Time.timeScale = 1f;
     }
 
 

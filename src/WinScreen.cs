@@ -22,6 +22,7 @@ public class WinScreen : MonoBehaviour
     public void mainMenuButton()
     {
         SceneManager.LoadScene("MainMenu");
+        Time.timeScale = 1f;
     }
 
     public void disableAllGameElements()

@@ -1,0 +1,4 @@
+public interface IGameListener
+{
+    void EndGame(bool isWin);
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class User
+{
+    public string userName;
+    public int userScore;
+}
