@@ -53,5 +53,8 @@ public class PlayerTests : GameTest
         Load("World_One");
         Run("key escape", "press Audio", "slide Volume 0.5", "key escape");
         Assert.Equal(0.5f, PlayerPrefs.GetFloat("MasterVolume"));
+        Load("World_One");
+        Run("key escape", "press Audio");
+        Assert.Equal(0.5f, Find<UnityEngine.UI.Slider>().value);
     }
 }

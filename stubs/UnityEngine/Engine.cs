@@ -150,6 +150,14 @@ namespace UnityEngine
             return o.asset ? new List<MonoBehaviour>() : o.Tree().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
         }
 
+        // OnDisable for the behaviours that were awake and enabled.
+        internal static void Disable(List<MonoBehaviour> running)
+        {
+            foreach (MonoBehaviour b in running.Where(b => b.awoken && b.enabled)) {
+                Send(b, "OnDisable");
+            }
+        }
+
         internal static void Kill(Object obj)
         {
             if (obj == null) {
@@ -157,11 +165,7 @@ namespace UnityEngine
             }
             GameObject[] tree = obj is GameObject g ? g.Tree().ToArray() : new GameObject[0];
             IEnumerable<MonoBehaviour> running = obj is GameObject r ? Running(r) : obj is MonoBehaviour m && m.gameObject.activeInHierarchy ? new[] { m } : new MonoBehaviour[0];
-            foreach (MonoBehaviour b in running.ToList()) {
-                if (b.awoken && b.enabled) {
-                    Send(b, "OnDisable");
-                }
-            }
+            Disable(running.ToList());
             foreach (GameObject o in tree) {
                 o.destroyed = true;
                 o.components.ForEach(c => c.destroyed = true);

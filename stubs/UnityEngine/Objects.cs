@@ -76,9 +76,7 @@ namespace UnityEngine
                 Engine.Awaken(this);
             }
             else {
-                foreach (MonoBehaviour b in running) {
-                    Engine.Send(b, "OnDisable");
-                }
+                Engine.Disable(running);
             }
         }
 
