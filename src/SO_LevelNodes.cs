@@ -13,9 +13,7 @@ public class SO_LevelNodes : ScriptableObject
     // Gives every cell of gridSize a node, keeping the ones already there.
     public void CheckNodes()
     {
-        if (nodes == null || nodes.Length != gridSize.x * gridSize.y) {
-            System.Array.Resize(ref nodes, gridSize.x * gridSize.y);
-        }
+        System.Array.Resize(ref nodes, gridSize.x * gridSize.y);
         for (int i = 0; i < nodes.Length; i++) {
             if (nodes[i] == null) {
                 nodes[i] = new SimpleNode();

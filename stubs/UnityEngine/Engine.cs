@@ -56,11 +56,7 @@ namespace UnityEngine
                     Send(b, "Start");
                 }
             }
-            foreach (MonoBehaviour b in Live()) {
-                if (b.started && b.enabled && !b.destroyed) {
-                    Send(b, "Update");
-                }
-            }
+            Tick("Update");
             foreach (Invocation i in invokes.ToArray()) {
                 if (i.behaviour.destroyed) {
                     invokes.Remove(i);
@@ -70,11 +66,7 @@ namespace UnityEngine
                     Send(i.behaviour, i.method);
                 }
             }
-            foreach (MonoBehaviour b in Live()) {
-                if (b.started && b.enabled && !b.destroyed) {
-                    Send(b, "LateUpdate");
-                }
-            }
+            Tick("LateUpdate");
             foreach (var d in destroys.ToArray()) {
                 if (d.at <= Time.time) {
                     destroys.Remove(d);
@@ -82,6 +74,15 @@ namespace UnityEngine
                 }
             }
             Input.scroll = 0f;
+        }
+
+        static void Tick(string message)
+        {
+            foreach (MonoBehaviour b in Live()) {
+                if (b.started && b.enabled && !b.destroyed) {
+                    Send(b, message);
+                }
+            }
         }
 
         static List<MonoBehaviour> Live() => behaviours.Where(b => b.awoken && !b.destroyed && b.gameObject.activeInHierarchy).ToList();
