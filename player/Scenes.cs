@@ -199,13 +199,17 @@ public static class Scenes
 
         Cam(new Vector3(20f, 40f, -12f), 60f, 5f).gameObject.AddComponent<CameraControllerScript>().cameraData = cameraData;
 
-        // Build spots 4 units either side of each leg's middle, all within turret range of the path.
+        // Build spots 4 units either side of each leg, a quarter and three quarters along it, all within
+        // turret range of the path: room for Test's ten turrets on ten different spots.
         for (int i = 1; i < route.Length; i++)
         {
-            Vector3 middle = (route[i - 1] + route[i]) * 0.5f, dir = (route[i] - route[i - 1]).normalized;
+            Vector3 leg = route[i] - route[i - 1], dir = leg.normalized;
             Vector3 side = new Vector3(dir.z, 0f, -dir.x) * 4f;
-            Obj("Node", null, "nodes").transform.position = middle + side;
-            Obj("Node", null, "nodes").transform.position = middle - side;
+            foreach (float along in new[] { 0.25f, 0.75f })
+            {
+                Obj("Node", null, "nodes").transform.position = route[i - 1] + leg * along + side;
+                Obj("Node", null, "nodes").transform.position = route[i - 1] + leg * along - side;
+            }
         }
 
         TextMeshProUGUI lives = Tmp("Lives"), money = Tmp("Money"), score = Tmp("Score");

@@ -22,6 +22,7 @@ public class Enemy : MonoBehaviour {
     private Image healthBar;
     private Vector3 target;
     private int waypointIndex;
+    private bool dead;
 
     public static Enemy Create(GameObject obj, IEnemyListener<Enemy> callback, SO_Waypoints waypoints, SO_Enemy enemySO, int waypoint = 0)
     {
@@ -159,6 +160,11 @@ public class Enemy : MonoBehaviour {
     }
 
     void Die(){
+        // A second hit or effect tick before the deferred Destroy must not report the death again.
+        if (dead) {
+            return;
+        }
+        dead = true;
 
         // Minions start from this enemy's current waypoint index, so they continue the same path
         // instead of restarting it.

@@ -17,6 +17,7 @@ public class GameSpeed : MonoBehaviour
         pauseButton.SetActive(false);
         fastFWDOne.SetActive(true);
         fastFWDTwo.SetActive(false);
+        fastFWDThree.SetActive(false);
     }
 
     public void Play()

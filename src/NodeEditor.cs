@@ -176,6 +176,10 @@ public class NodeEditor : MonoBehaviour
     void ResetQuads() {
         if (nodeObjects != null) {
             foreach (GameObject quad in nodeObjects) {
+                // The quad's own material copy is not destroyed with it.
+                if (quad != null) {
+                    Destroy(quad.GetComponent<Renderer>().material);
+                }
                 Destroy(quad);
             }
         }
@@ -199,13 +203,12 @@ public class NodeEditor : MonoBehaviour
                 GameObject quad = GameObject.CreatePrimitive(PrimitiveType.Quad);
                 quad.transform.position = GridManager.IndexToPoint(index, nodes, transform.position);
                 
-                // The ray starts only 1 unit above the grid's y, so terrain higher than that is
-                // missed and the quad stays at the origin height.
-                Ray r = new Ray(quad.transform.position + Vector3.up, Vector3.down);
+                // The ray starts 50 units above the grid's y, so terrain up to that high is found.
+                Ray r = new Ray(quad.transform.position + Vector3.up * 50, Vector3.down);
                 RaycastHit hit;
 
                 // get y level by ray cast to the floor
-                if (meshCollider.Raycast(r, out hit, 50)) {
+                if (meshCollider.Raycast(r, out hit, 100)) {
                     // Lifted 0.2 above the floor so the tile does not z-fight with the terrain.
                     quad.transform.position = hit.point + new Vector3(0.0f, 0.2f);
                 }

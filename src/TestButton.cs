@@ -39,13 +39,20 @@ public class TestButton : MonoBehaviour
             buildPosition = currentNode.transform.position;
 
             //checks if we havent built on the node yet
-            for (int j = 0; j < i; j++)
+            int j;
+            for (j = 0; j < i; j++)
             {
                 if (index == builtIndex[j])
                 {
                     break;
 
                 }
+            }
+            //if we have, pick another node while a free one is left
+            if (j < i && i < nodes.Length)
+            {
+                i--;
+                continue;
             }
 
             //Build the turret!
@@ -60,17 +67,24 @@ public class TestButton : MonoBehaviour
         {
             index = Random.Range(0, nodes.Length); //generate a random index from the length of the nodes
             currentNode = nodes[index]; //set the current node to nodes[the random index]
-            builtIndex[i] = index;
+            builtIndex[numOfTurrets + i] = index;
             buildPosition = currentNode.transform.position;
 
-            //checks if we havent built on the node yet
-            for (int j = 0; j < i; j++)
+            //checks if we havent built on the node yet, standard turrets included
+            int j;
+            for (j = 0; j < numOfTurrets + i; j++)
             {
                 if (index == builtIndex[j])
                 {
                     break;
 
                 }
+            }
+            //if we have, pick another node while a free one is left
+            if (j < numOfTurrets + i && numOfTurrets + i < nodes.Length)
+            {
+                i--;
+                continue;
             }
 
             //Build the turret!

@@ -13,7 +13,9 @@ public class LevelPlayTests : GameTest
     public void WithTurretsWorldOneIsWonAndProgressAndTheBestScoreAreSaved()
     {
         Load("World_One");
-        Run("press Test", "frames 3000");
+        Run("press Test");
+        Assert.Equal(10, Engine.objects.Where(o => o.GetComponent<Turret>() != null).Select(o => o.transform.position).Distinct().Count());
+        Run("frames 3000");
 
         Assert.True(Obj("WinScreen").activeSelf);
         Assert.True(PlayerStats.playerScore > 0 && PlayerStats.money > 400 && PlayerStats.Lives == 10);
@@ -126,9 +128,13 @@ public class LevelPlayTests : GameTest
         }
         Vector3 at = splitter.transform.position;
         int score = PlayerStats.playerScore, money = PlayerStats.money;
+        Find<AudioManager>().sounds = new string[0];
+        string before = Log;
         splitter.TakeDamage(1000);
         splitter.TakeDamage(1000);
         Run("frames 1");
+
+        Assert.Single(Regex.Matches(Log.Substring(before.Length), "EnemyDeath"));
 
         Enemy[] minions = Engine.objects.Where(o => o.name == "Minion").Select(o => o.GetComponent<Enemy>()).ToArray();
         Assert.Equal(2, minions.Length);
