@@ -51,12 +51,12 @@ public static class GridManager
 
     public static Vector2Int IndexOf(Vector3 point, SO_LevelNodes nodes, Vector3 origin)
     {
-        // Despite the local names, the returned x comes from world x and the returned y from world
-        // z, matching IndexToPoint; e.g. x 5, cellSize 2 gives 2.
-        int index_y = Mathf.FloorToInt((point.x - origin.x) / nodes.cellSize);
-        int index_x = Mathf.FloorToInt((point.z - origin.z) / nodes.cellSize);
+        // The returned x comes from world x and the returned y from world z, matching
+        // IndexToPoint; e.g. x 5, cellSize 2 gives 2.
+        int index_x = Mathf.FloorToInt((point.x - origin.x) / nodes.cellSize);
+        int index_y = Mathf.FloorToInt((point.z - origin.z) / nodes.cellSize);
 
-        return new Vector2Int(index_y, index_x);
+        return new Vector2Int(index_x, index_y);
     }
 
     public static Vector3 IndexToPoint(Vector2Int index, SO_LevelNodes nodes, Vector3 origin)

@@ -193,12 +193,10 @@ public class NodeEditor : MonoBehaviour
             new Vector3(0.5f,0.5f),
             new Vector3(-0.5f, 0.5f) }.ToArray();
 
-        // y runs over gridSize.x and x over gridSize.y; index (y, x) matches the [gridSize.x,
-        // gridSize.y] arrays.
-        for (int y = 0; y < nodes.gridSize.x; y++) {
-            for (int x = 0; x < nodes.gridSize.y; x++) {
+        for (int x = 0; x < nodes.gridSize.x; x++) {
+            for (int y = 0; y < nodes.gridSize.y; y++) {
                 // Create a quad
-                Vector2Int index = new Vector2Int(y, x);
+                Vector2Int index = new Vector2Int(x, y);
                 SimpleNode node = nodes.GetNode(index);
                 GameObject quad = GameObject.CreatePrimitive(PrimitiveType.Quad);
                 quad.transform.position = GridManager.IndexToPoint(index, nodes, transform.position);
@@ -215,12 +213,12 @@ public class NodeEditor : MonoBehaviour
                 // Quads face -Z by default; rotating 90 degrees about x lays them flat facing up.
                 quad.transform.rotation = Quaternion.Euler(90.0f, 0, 0);
                 quad.transform.localScale = new Vector3(nodes.cellSize, nodes.cellSize, 1);
-                nodeObjects[y, x] = quad;
-                nodeRenderers[y, x] = quad.GetComponent<Renderer>();
+                nodeObjects[x, y] = quad;
+                nodeRenderers[x, y] = quad.GetComponent<Renderer>();
                 // Assigning the shared material then reading .material gives each quad its own
                 // instance, so colours can differ per tile.
-                nodeRenderers[y, x].material = nodeMaterial;
-                nodeRenderers[y, x].material.color = CalculateColor(node);
+                nodeRenderers[x, y].material = nodeMaterial;
+                nodeRenderers[x, y].material.color = CalculateColor(node);
 
                 LineRenderer areaIndicationLine = quad.AddComponent<LineRenderer>();
                 areaIndicationLine.positionCount = areaIndicationLinePositions.Length;
