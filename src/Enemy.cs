@@ -154,7 +154,7 @@ public class Enemy : MonoBehaviour {
 
         if (healthBar != null) {
             // Set the health bar's fill amount
-            float healthRatio = (float)health / (float)enemy.enemeyMaxHealth;
+            float healthRatio = (float)health / enemy.enemeyMaxHealth;
             healthBar.fillAmount = healthRatio;
         }
     }

@@ -187,11 +187,11 @@ public class NodeEditor : MonoBehaviour
         nodeObjects = new GameObject[nodes.gridSize.x, nodes.gridSize.y];
         nodeRenderers = new Renderer[nodes.gridSize.x, nodes.gridSize.y];
 
-        Vector3[] areaIndicationLinePositions = new List<Vector3>() {
+        Vector3[] areaIndicationLinePositions = new Vector3[] {
             new Vector3(-0.5f,-0.5f),
             new Vector3(0.5f, -0.5f), 
             new Vector3(0.5f,0.5f),
-            new Vector3(-0.5f, 0.5f) }.ToArray();
+            new Vector3(-0.5f, 0.5f) };
 
         for (int x = 0; x < nodes.gridSize.x; x++) {
             for (int y = 0; y < nodes.gridSize.y; y++) {

@@ -56,7 +56,7 @@ public class TestButton : MonoBehaviour
             }
 
             //Build the turret!
-            GameObject turretToBuild = Instantiate(standard, buildPosition, Quaternion.identity);
+            Instantiate(standard, buildPosition, Quaternion.identity);
 
             GameObject effect = Instantiate(buildEffect, buildPosition, Quaternion.identity);
             Destroy(effect, 5f); //destroy the turrets build effect after 5 seconds
@@ -88,7 +88,7 @@ public class TestButton : MonoBehaviour
             }
 
             //Build the turret!
-            GameObject turretToBuild = Instantiate(cannon, buildPosition, Quaternion.identity);
+            Instantiate(cannon, buildPosition, Quaternion.identity);
 
             GameObject effect = Instantiate(buildEffect, buildPosition, Quaternion.identity);
             Destroy(effect, 5f); //destroy the turrets build effect after 5 seconds

@@ -109,8 +109,7 @@ public class Turret : MonoBehaviour
         if (range != null)
         {
             float newRange = (turretData.range / 10f) * 2f;
-            float newRange2 = (turretData.range / 10f) * 2f;
-            range.transform.localScale = new Vector3(newRange, 1f, newRange2);
+            range.transform.localScale = new Vector3(newRange, 1f, newRange);
             // set our range visibility to our parameter
             range.SetActive(showRange);
         }

@@ -52,7 +52,7 @@ public class bullet : MonoBehaviour
     void hitTarget()
     {
         //impact effect
-        GameObject effectInstance = (GameObject)Instantiate(bulletData.impactEffect, transform.position, transform.rotation);
+        GameObject effectInstance = Instantiate(bulletData.impactEffect, transform.position, transform.rotation);
         Destroy(effectInstance, 2f);
 
         damage(target); //deal the bullet damage

@@ -12,7 +12,6 @@ public class cubeRotate : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        tempPos = new Vector3();
         tempPos = transform.position;
         hoverValue = new Vector3(0, hoverSpeed, 0);
     }
