@@ -77,9 +77,9 @@ public class Enemy : MonoBehaviour {
         health = enemy.enemeyMaxHealth; // Ensures we can seed this with the SO at runtime
 
         this.listener.OnSpawn(this);
-        // Effects tick every 0.1 s, matching Effect.EFFECT_UPDATE_RATE, so Duration and Cooldown
-        // count tenths of a second; e.g. Duration 30 lasts about 3 s.
-        InvokeRepeating("UpdateEffects", 1f/8f, 1f/10f);
+        // Effects tick every EFFECT_UPDATE_RATE (0.1 s), so Duration and Cooldown count tenths of
+        // a second; e.g. Duration 30 lasts about 3 s.
+        InvokeRepeating("UpdateEffects", 1f/8f, Effect.EFFECT_UPDATE_RATE);
     }
 
     // Update is called once per frame
